@@ -1,0 +1,24 @@
+namespace Spatial.RADF.FeatureDebug
+{
+    public class FeatureDebug : Spatial.RADF.CoreGui.ARibbonFeature
+    {
+
+        public FeatureDebug(Microsoft.Windows.Controls.Ribbon.Ribbon ribbon)
+            : base(ribbon, (System.Windows.Controls.ContentControl)null)
+        {
+        }
+
+        public override void CreateRibbonTab()
+        {
+            // Each call builds a new ribbon and adds its tab, so calling this twice adds a second
+            // Debug tab.
+            Spatial.RADF.FeatureDebug.FeatureDebugRibbon debugRibbon = new Spatial.RADF.FeatureDebug.FeatureDebugRibbon();
+            ((System.Windows.Controls.ItemsControl)this.ribbon).Items.Add(debugRibbon.TAB);
+        }
+        public override void CreateFeatureWindowContent(string title)
+        {
+        }
+
+    }
+
+}
