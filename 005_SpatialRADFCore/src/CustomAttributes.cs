@@ -1,5 +1,4 @@
 using System;
-using Spatial.RADF.Context;
 
 namespace Spatial.RADF.Core
 {

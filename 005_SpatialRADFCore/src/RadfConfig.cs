@@ -2,7 +2,6 @@ using System;
 using System.Configuration;
 using System.Reflection;
 using System.IO;
-using Spatial.RADF.Context;
 
 namespace Spatial.RADF.Core
 {

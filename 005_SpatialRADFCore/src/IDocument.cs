@@ -1,0 +1,9 @@
+namespace Spatial.RADF.Core
+{
+	public interface IDocument
+	{
+		UId Key { get; set; }
+		DocumentViewContainer Container { get; }
+		string GetTypeName();
+	}
+}
