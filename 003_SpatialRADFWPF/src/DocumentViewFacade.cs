@@ -169,8 +169,8 @@ namespace Spatial.RADF.WPF
 			if (isClosed == true)
 				return true;
 
-			// Only a Cancel answer returns false and keeps the panel open; an unmodified document
-			// closes without a prompt.
+			// A Cancel answer, or a save that is refused or cancelled, returns false and keeps the
+			// panel open; an unmodified document closes without a prompt.
 			bool okToClose = true;
 			if (radfDoc.bModifiedFlag)
 			{
@@ -197,7 +197,7 @@ namespace Spatial.RADF.WPF
 								radfDoc.SaveDocument(szFile);
 							}
 							else
-								okToClose = true;
+								okToClose = false;
 						}
 						break;
 					case MessageBoxResult.No:

@@ -43,7 +43,7 @@ namespace Spatial.RADF.WPF
 
                 WinUserAPI.RECT rect = new WinUserAPI.RECT();
                 // Screen rectangle of the active view, in pixels.
-                WinUserAPI.GetWindowRect(hWnd, out rect);
+                WinUserAPI.GetWindowRect(hWnd, ref rect);
 
                 // Places the dialog in the view's lower right, inside fixed margins. For example,
                 // with view Right 1200 and Bottom 900, the 250x150 dialog gets Left 940 and Top

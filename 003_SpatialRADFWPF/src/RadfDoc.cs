@@ -89,12 +89,7 @@ namespace Spatial.RADF.WPF
         private static extern void SetMessageBoxCallback([In] MessageBoxCallback callback);
         [DllImport("radf2900.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
         private static extern void SetExecuteCreateProcessCallback([In] ExecuteCreateProcessCallBack callback);
-        /// <summary>
-        /// This binds to the same native entry point as SetExecuteCreateProcessCallback, so calling
-        /// it passes the exit-check delegate through that entry and not through an exit-specific
-        /// one.
-        /// </summary>
-        [DllImport("radf2900.dll", EntryPoint = "SetExecuteCreateProcessCallback", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
+        [DllImport("radf2900.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
         private static extern void SetIsExitProcessCreateProcessCallback([In] IsExitProcessCallBack callback);
         [DllImport("radf2900.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
         private static extern void SetKillProcessCreateProcessCallback([In] KillProcessCallBack callback);

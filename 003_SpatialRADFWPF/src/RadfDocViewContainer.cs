@@ -96,7 +96,7 @@ namespace Spatial.RADF.WPF
                 if (radfdoc.RadfDocCli.GetIntPtrOfRadfBaseModel() == pBaseModel)
                 {
                     // find topview
-                    RadfView topView = doccontainer.GetView(0) as RadfView;
+                    RadfView topView = doccontainer.Views[0] as RadfView;
                     // A timer already registered for this base model and ID is not started again,
                     // so a repeated request from the engine keeps the first interval.
                     if (CreateTimerSpec(pBaseModel, topView, iID, iTick))

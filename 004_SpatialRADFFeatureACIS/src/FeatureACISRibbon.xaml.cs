@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using radf_cli;
 using radf_acis_cli;
-using Spatial.RADF.WPF.ViewDocument;
 
 
 namespace Spatial.RADF.FeatureACIS
