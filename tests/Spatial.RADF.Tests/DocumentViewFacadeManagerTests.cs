@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Spatial.RADF.Core;
 using Xunit;
@@ -25,9 +26,11 @@ namespace Spatial.RADF.Tests
 		public void FacadeCreatedCarriesTheNewAndThePreviousFacade()
 		{
 			List<FacadeCreatedEventArgs> created = new List<FacadeCreatedEventArgs>();
-			manager.FacadeCreated += (sender, e) => created.Add(e);
+			EventHandler<FacadeCreatedEventArgs> handler = (sender, e) => created.Add(e);
+			manager.FacadeCreated += handler;
 			TestFacade first = NewFacade();
 			TestFacade second = NewFacade();
+			manager.FacadeCreated -= handler;
 
 			Assert.Equal(2, created.Count);
 			Assert.Same(second, created[1].Facade);
