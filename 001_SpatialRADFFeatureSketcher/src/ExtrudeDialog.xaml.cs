@@ -66,11 +66,6 @@ namespace Spatial.RADF.FeatureSketcher
             bindingAngle.Path = new PropertyPath("DraftAngle");
             textBoxAngle.SetBinding(TextBox.TextProperty, bindingAngle);
 
-            // The buttons are also wired in the XAML.
-            this.okButton.Click += new RoutedEventHandler(okButton_Click);
-            this.cancelButton.Click += new RoutedEventHandler(cancelButton_Click);
-            this.previewButton.Click += new RoutedEventHandler(previewButton_Click);
-
             // The dialog is placed near the lower right of the current document view. It falls
             // back to the screen centre when there is no WPF facade.
             Spatial.RADF.WPF.DocumentViewFacade facade =  Core.DocumentViewFacadeManager.Instance.CurrentFacade as Spatial.RADF.WPF.DocumentViewFacade;

@@ -252,7 +252,7 @@ namespace Spatial.RADF.FeatureSketcher
                         Spatial.RADF.WPF.DocumentViewFacade;
                     // Undo availability is checked again at execution, since the document may have
                     // changed after the last requery.
-                    if (dVFacade != null && dVFacade.radfDoc.CanEditUndo())
+                    if (dVFacade != null && dVFacade.radfDoc != null && dVFacade.radfDoc.CanEditUndo())
                         dVFacade.radfDoc.OnEditUndo();
                 }
             }//..class UndoCommand
@@ -288,7 +288,7 @@ namespace Spatial.RADF.FeatureSketcher
                       Spatial.RADF.Core.DocumentViewFacadeManager.Instance.CurrentFacade as
                         Spatial.RADF.WPF.DocumentViewFacade;
                     // Same re-check as undo, against CanEditRedo.
-                    if (dVFacade != null && dVFacade.radfDoc.CanEditRedo())
+                    if (dVFacade != null && dVFacade.radfDoc != null && dVFacade.radfDoc.CanEditRedo())
                         dVFacade.radfDoc.OnEditRedo();
                 }
             }//..class RedoCommand              

@@ -61,11 +61,6 @@ namespace Spatial.RADF.FeatureSketcher
             textBinding2.Path = new System.Windows.PropertyPath("EndAngle");
             textBoxEndAngle.SetBinding(TextBox.TextProperty, textBinding2);
 
-            //Set events
-            okButton.Click += new System.Windows.RoutedEventHandler(okButton_Click);
-            cancelButton.Click += new System.Windows.RoutedEventHandler(cancelButton_Click);
-            previewButton.Click += new System.Windows.RoutedEventHandler(previewButton_Click);
-
             //Update window based on data
             textBoxStartAngle.IsEnabled = false;
             textBoxEndAngle.IsEnabled = false;

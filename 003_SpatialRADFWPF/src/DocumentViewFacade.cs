@@ -61,6 +61,7 @@ namespace Spatial.RADF.WPF
 		public virtual void Dispose()
 		{
 			ClearEvents();
+			DependencyPropertyDescriptor.FromProperty(DockableContent.StatePropertyKey.DependencyProperty, typeof(DockableContent)).RemoveValueChanged(this, new EventHandler(this.dockableContent_StateChanged));
 			// The container is looked up again by id through the manager; if it is no longer
 			// registered, nothing is removed.
 			DocumentViewContainer documentViewContainer =
@@ -223,6 +224,9 @@ namespace Spatial.RADF.WPF
 				DocumentViewContainerManager.Instance.Remove(container);
 				DocumentViewFacadeManager.Instance.NotifyFacadeClosed(this);
 				base.Close();
+				// base.Close has raised the closed state; only then is the state handler removed, so
+				// the descriptor no longer holds this panel. Dispose removes it too.
+				DependencyPropertyDescriptor.FromProperty(DockableContent.StatePropertyKey.DependencyProperty, typeof(DockableContent)).RemoveValueChanged(this, new EventHandler(this.dockableContent_StateChanged));
 
 				// isClosed is set after base.Close, so the guard at the top turns later Close
 				// calls into a no-op that returns true.

@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.IO;
 using Spatial.RADF.Core;
 using radf_cli;
@@ -287,8 +288,8 @@ namespace Spatial.RADF.WPF
         }
 
         /// <summary>
-        /// Arguments are joined with single spaces without quoting, so an argument that contains a
-        /// space splits into several on the child side.
+        /// Arguments are joined with single spaces, each one quoted, so an argument that contains a
+        /// space reaches the child side whole.
         /// </summary>
         private void ExecuteCreateProcess(string szExecuteFileName, string[] aszArrayArg, int iNumArg, ref long lProcessId)
         {
@@ -305,7 +306,9 @@ namespace Spatial.RADF.WPF
             string szCmdLine = "";
             for (int i = 0; i < iNumArg; i++)
             {
-                szCmdLine += aszArrayArg[i];
+                // Backslashes before a quote, or at the end, are doubled and inner quotes escaped.
+                string szArg = Regex.Replace(aszArrayArg[i], "(\\\\*)\"", "$1$1\\\"");
+                szCmdLine += "\"" + Regex.Replace(szArg, "(\\\\+)$", "$1$1") + "\"";
                 if (i != iNumArg - 1)
                 {
                     szCmdLine += " ";
@@ -315,29 +318,45 @@ namespace Spatial.RADF.WPF
             System.Windows.Forms.MessageBox.Show("test");
             // The process id is passed back to the engine, which later uses it for the exit check
             // and for killing the process.
-            Process proc2 = System.Diagnostics.Process.Start(szExecuteFileName, szCmdLine);
-            lProcessId = proc2.Id;
+            using (Process proc2 = System.Diagnostics.Process.Start(szExecuteFileName, szCmdLine))
+                lProcessId = proc2.Id;
         }
 
         /// <summary>
         /// GetProcessById throws ArgumentException when no process has that id, so an exited
-        /// process does not reach the false branch here.
+        /// process is caught here and takes the false branch.
         /// </summary>
         private bool CheckExitProcess(Int64 lProcessId)
         {
             Boolean bMode = false;
-            if (Process.GetProcessById((int)lProcessId) != null)
+            try
             {
-                bMode = true;
+                if (Process.GetProcessById((int)lProcessId) != null)
+                {
+                    bMode = true;
+                }
+            }
+            catch (ArgumentException)
+            {
             }
             return bMode;
         }
         /// <summary>
-        /// The 64-bit id is cast to int, as process ids fit in 32 bits.
+        /// The 64-bit id is cast to int, as process ids fit in 32 bits. A process that has already
+        /// ended is left alone.
         /// </summary>
         private void KillProcess(Int64 lProcessId)
         {
-            Process.GetProcessById((int)lProcessId).Kill();
+            try
+            {
+                Process.GetProcessById((int)lProcessId).Kill();
+            }
+            catch (ArgumentException)
+            {
+            }
+            catch (InvalidOperationException)
+            {
+            }
         }
 
         /// <summary>

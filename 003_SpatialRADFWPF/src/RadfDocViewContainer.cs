@@ -248,7 +248,9 @@ namespace Spatial.RADF.WPF
         public IntPtr _windowHandle = IntPtr.Zero; //window handle
 
         //Callback function delegate instance
-        private ExitCommandCallback exitcommandCallbackDelegate;
+        private static ExitCommandCallback exitcommandCallbackDelegate;
+        private ContextMenuCallback contextMenuCallbackDelegate;
+        private System.Windows.Forms.ContextMenu popmenu;
 
         [DllImport("radf" + "2900" + ".dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
         public static extern void SetExecutePopupMenuCallback([In] ContextMenuCallback callback);
@@ -276,6 +278,7 @@ namespace Spatial.RADF.WPF
                     value.timer.Dispose();
                 }
             }
+            base.Dispose(disposing);
         }
 
         public static string TypeName
@@ -350,8 +353,8 @@ namespace Spatial.RADF.WPF
                 _radfViewCli.OnActivateView(true);
             }
 
-            // The exit callback is registered again for every view that is built, so the native
-            // side keeps a pointer to the delegate of the newest view.
+            // The exit callback is registered again for every view that is built. Its delegate is
+            // static, so it outlives the view that registered it.
             exitcommandCallbackDelegate = new ExitCommandCallback(ExitCommand);
             if (exitcommandCallbackDelegate != null)
             {
@@ -463,7 +466,10 @@ namespace Spatial.RADF.WPF
         /// </summary>
         private void CallBack()
         {
-            System.Windows.Forms.ContextMenu popmenu = new System.Windows.Forms.ContextMenu();
+            // The menu of the last right-click is released here, once its click has been handled.
+            if (popmenu != null)
+                popmenu.Dispose();
+            popmenu = new System.Windows.Forms.ContextMenu();
 
             radf_cli.RadfPopupMenuCli radfMenu = _radfViewCli.GetPopupMenuCli();
             int iItems = radfMenu.GetNumItems();
@@ -566,7 +572,7 @@ namespace Spatial.RADF.WPF
             }
         }
 
-        private void ExitCommand()
+        private static void ExitCommand()
         {
             radf_cli.RadfUtilityCli.ExitCommand();
         }
@@ -601,8 +607,10 @@ namespace Spatial.RADF.WPF
                 if (!_bMiddleButtonDown)
                 {
                     // The popup callback must be registered and the click position stored before
-                    // ProcessContextMenu, because the engine may call CallBack during that call.
-                    SetExecutePopupMenuCallback(new ContextMenuCallback(CallBack));
+                    // ProcessContextMenu, because the engine may call CallBack during that call. The
+                    // field keeps the delegate alive while the engine holds it.
+                    contextMenuCallbackDelegate = new ContextMenuCallback(CallBack);
+                    SetExecutePopupMenuCallback(contextMenuCallbackDelegate);
 
                     _pos.X = e.X;
                     _pos.Y = e.Y;

@@ -173,6 +173,7 @@ namespace Spatial.RADF.Core
 				return;
 
 			int count = facadeList.Count;
+			int previous = previousIndex;
 			IDocumentViewFacade tempTabObj = facadeList[index];
 			facadeList[index] = null;
 			facadeList.RemoveAt(index);
@@ -195,6 +196,8 @@ namespace Spatial.RADF.Core
 			{
 				this.CurrentIndex = -1;
 			}
+			// The previous index keeps to its facade, and is cleared when that facade is removed.
+			previousIndex = previous > index ? previous - 1 : (previous == index ? -1 : previous);
 		}
 
 		public int GetFacadeIndex(IDocumentViewFacade facade)
@@ -269,7 +272,10 @@ namespace Spatial.RADF.Core
 			IDocumentViewFacade facade = factory.Create(container, newId, title);
 			IView view = facade.CreateView(viewType);
 			if (view == null)
+			{
+				facade.Dispose();
 				throw new RadfException("Unable to create view '" + viewType + "'.");
+			}
 			Add(facade);
 			if (FacadeCreated != null)
 				FacadeCreated(this, new FacadeCreatedEventArgs(facade, prevFacade));

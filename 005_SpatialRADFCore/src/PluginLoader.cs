@@ -60,7 +60,7 @@ namespace Spatial.RADF.Core
 			{
 				fileName = pluginDirectory + "\\" + fileName;
 			}
-			if (!fileName.EndsWith(".dll"))
+			if (!fileName.EndsWith(".dll", StringComparison.OrdinalIgnoreCase))
 				fileName += ".dll";
 			if (File.Exists(fileName))
 			{

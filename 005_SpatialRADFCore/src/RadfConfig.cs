@@ -39,8 +39,12 @@ namespace Spatial.RADF.Core
 			}
 			else
 			{
-				// GetEntryAssembly can be null here, unlike in the parameterless overload.
-				string assemblyPath = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
+				// As in the parameterless overload, the calling assembly stands in for a missing
+				// entry assembly.
+				Assembly assembly = Assembly.GetEntryAssembly();
+				if (assembly == null)
+					assembly = Assembly.GetCallingAssembly();
+				string assemblyPath = Path.GetDirectoryName(assembly.Location);
 				configFile = Path.Combine(assemblyPath, fileName);
 			}
 

@@ -1,4 +1,6 @@
+using System;
 using System.Globalization;
+using System.Reflection;
 using System.Threading;
 using Spatial.RADF.Core;
 using Xunit;
@@ -44,6 +46,28 @@ namespace Spatial.RADF.Tests
 			float f;
 			Assert.False(Config.GetAppSettingDouble("NoSuchKey", out d));
 			Assert.False(Config.GetAppSettingFloat("Title", out f));
+		}
+
+		[Fact]
+		public void ABareConfigNameIsFoundWithoutAnEntryAssembly()
+		{
+			// A new application domain has no entry assembly, as under a host that is not managed.
+			AppDomain domain = AppDomain.CreateDomain("Host", null, AppDomain.CurrentDomain.SetupInformation);
+			try
+			{
+				domain.DoCallBack(InitializeFromABareName);
+			}
+			finally
+			{
+				AppDomain.Unload(domain);
+			}
+		}
+
+		private static void InitializeFromABareName()
+		{
+			Assert.Null(Assembly.GetEntryAssembly());
+			RadfConfig.Initialize("RadfTest.config");
+			Assert.Equal("RADF", Config.GetAppSettingString("Title"));
 		}
 	}
 }
