@@ -197,9 +197,9 @@ namespace Spatial.RADF.FeatureSketcher
         {
             if (readyToClose == false)
             {
-                // Closing from the title bar is refused. Instead, message 32770 is posted to the
-                // main window and this handler returns without waiting.
-                WPF.RadfDoc.PostMessage(new System.Windows.Interop.WindowInteropHelper(Application.Current.MainWindow).Handle, 32770, 0, 0);
+                // Closing from the title bar is refused. Instead, RADF_WM_EXIT_COMMAND is posted to
+                // the main window and this handler returns without waiting.
+                WPF.RadfDoc.PostMessage(new System.Windows.Interop.WindowInteropHelper(Application.Current.MainWindow).Handle, WPF.RadfWindowsMessage.RADF_WM_EXIT_COMMAND, 0, 0);
                 e.Cancel = true;
             }
         }

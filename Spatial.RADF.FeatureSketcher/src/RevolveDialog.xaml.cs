@@ -185,7 +185,7 @@ namespace Spatial.RADF.FeatureSketcher
                 IntPtr handle = new WindowInteropHelper(System.Windows.Application.Current.MainWindow).Handle;
 
                 //SKT_ON_REVOLVE_DLG_CANCEL 
-                RadfDoc.PostMessage(handle, 32770, 0, 0);
+                RadfDoc.PostMessage(handle, RadfWindowsMessage.RADF_WM_EXIT_COMMAND, 0, 0);
                 e.Cancel = true;
             }
         }

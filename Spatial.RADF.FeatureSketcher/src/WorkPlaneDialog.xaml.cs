@@ -205,7 +205,7 @@ namespace Spatial.RADF.FeatureSketcher
                 // This close did not come from the engine, so it is passed to the main window as a
                 // posted message and cancelled here. The window stays open until readyToClose is
                 // set.
-                RadfDoc.PostMessage(new WindowInteropHelper(System.Windows.Application.Current.MainWindow).Handle, 32770, 0, 0);
+                RadfDoc.PostMessage(new WindowInteropHelper(System.Windows.Application.Current.MainWindow).Handle, RadfWindowsMessage.RADF_WM_EXIT_COMMAND, 0, 0);
                 e.Cancel = true;
             }
         }

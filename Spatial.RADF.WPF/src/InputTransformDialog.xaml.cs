@@ -252,13 +252,13 @@ namespace Spatial.RADF.WPF
 			if (modalMode)
 				return;
 
-			// In non-modal mode, a close without readyToClose is cancelled and message 32770 is
-			// posted to the main window instead.
+			// In non-modal mode, a close without readyToClose is cancelled and RADF_WM_EXIT_COMMAND
+			// is posted to the main window instead.
 			if (!readyToClose)
 			{
 				RadfDoc.PostMessage(
 					new WindowInteropHelper(Application.Current.MainWindow).Handle,
-					32770,
+					RadfWindowsMessage.RADF_WM_EXIT_COMMAND,
 					0,
 					0);
 				e.Cancel = true;
