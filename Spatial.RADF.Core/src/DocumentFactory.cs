@@ -17,8 +17,7 @@ namespace Spatial.RADF.Core
 			if (factory == null)
 				return null;
 
-			IDocument iDoc = (factory as IDocumentPluginFactory).Create(id);
-			return iDoc;
+			return (factory as IDocumentPluginFactory).Create(id);
 		}
 	}
 }

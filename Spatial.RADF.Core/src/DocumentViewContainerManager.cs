@@ -153,7 +153,6 @@ namespace Spatial.RADF.Core
 			if (docVContainerList.Count == 0 || index < 0)
 				return;
 
-			int count = docVContainerList.Count;
 			DocumentViewContainer tempTabObj = docVContainerList[index];
 			docVContainerList[index] = null;
 			docVContainerList.RemoveAt(index);

@@ -129,8 +129,7 @@ namespace Spatial.RADF.Core
 				throw new RadfException("Invalild DocumentViewContainerId = " + docId + ". DocumentViewContainer not found.");
 			}
 
-			IDocumentViewFacade newViewFacade = createFacade(title, facadeIdFactory.MakeNewUId(), container, viewType);
-			return newViewFacade;
+			return createFacade(title, facadeIdFactory.MakeNewUId(), container, viewType);
 		}
 
 		public IDocumentViewFacade GetFacade(UId containerId)

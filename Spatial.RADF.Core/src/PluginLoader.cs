@@ -80,8 +80,7 @@ namespace Spatial.RADF.Core
 		{
 			try
 			{
-				Type[] types = null;
-				types = asm.GetExportedTypes();
+				Type[] types = asm.GetExportedTypes();
 
 				foreach (Type type in types)
 				{

@@ -25,10 +25,9 @@ namespace Spatial.RADF.FeatureACIS
 			rbnAcis.Items.Remove(tabAcis);
 			TAB = tabAcis;
 			tabAcis.Loaded += new RoutedEventHandler(FeatureACISRibbon_Loaded);
-			CommandImpl command = new CommandImpl();
 			// The XAML Command bindings resolve against this object's properties by name, so
 			// renaming a property silently unbinds its button.
-			tabAcis.DataContext = command;
+			tabAcis.DataContext = new CommandImpl();
 		}
 		void FeatureACISRibbon_Loaded(object sender, RoutedEventArgs e)
 		{

@@ -4,7 +4,7 @@ namespace Spatial.RADF.FeatureDebug
     {
 
         public FeatureDebug(Microsoft.Windows.Controls.Ribbon.Ribbon ribbon)
-            : base(ribbon, (System.Windows.Controls.ContentControl)null)
+            : base(ribbon, null)
         {
         }
 
@@ -13,7 +13,7 @@ namespace Spatial.RADF.FeatureDebug
             // Each call builds a new ribbon and adds its tab, so calling this twice adds a second
             // Debug tab.
             Spatial.RADF.FeatureDebug.FeatureDebugRibbon debugRibbon = new Spatial.RADF.FeatureDebug.FeatureDebugRibbon();
-            ((System.Windows.Controls.ItemsControl)this.ribbon).Items.Add(debugRibbon.TAB);
+            this.ribbon.Items.Add(debugRibbon.TAB);
         }
         public override void CreateFeatureWindowContent(string title)
         {

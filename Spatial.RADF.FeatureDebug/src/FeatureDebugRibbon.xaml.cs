@@ -21,9 +21,8 @@ namespace Spatial.RADF.FeatureDebug
             // Removed from the XAML ribbon first so the tab has no parent and can be added to the
             // host application's ribbon.
             TAB = tabDebug;
-            CommandImpl cmdImpl = new CommandImpl();
             // Buttons bind to CommandImpl properties by name.
-            tabDebug.DataContext = cmdImpl;
+            tabDebug.DataContext = new CommandImpl();
 
         }
 

@@ -87,8 +87,7 @@ namespace Spatial.RADF.FeatureDebug
 
                 public bool CanExecute(object parameter)
                 {
-                    RadfCommandStatusCli CommandStatus = new RadfCommandStatusCli(m_CommandId);
-                    return CommandStatus.IsStatusExacutable();
+                    return new RadfCommandStatusCli(m_CommandId).IsStatusExacutable();
                 }
 
                 /// <summary>

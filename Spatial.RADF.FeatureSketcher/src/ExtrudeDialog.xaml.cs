@@ -167,14 +167,11 @@ namespace Spatial.RADF.FeatureSketcher
             // sends no further update.
             if (readyToClose == false)
             {
-                string text1 = textBoxHeight.Text;
-                float myFloatStr;
-                bool result = false;
+                float value;
                 // Parsing uses the current culture and narrows the value to float, e.g. 1.23456789
                 // becomes about 1.234568. Text that does not parse leaves Height unchanged, but
                 // the update is still sent.
-                result = float.TryParse(text1, out myFloatStr);
-                if (result == true) data.Height = myFloatStr;
+                if (float.TryParse(textBoxHeight.Text, out value)) data.Height = value;
                 RadfUtilityCli.ProcessUpdate();
             }
         }
@@ -183,12 +180,9 @@ namespace Spatial.RADF.FeatureSketcher
         {
             if (readyToClose == false)
             {
-                string text1 = textBoxAngle.Text;
-                float myFloatStr;
-                bool result = false;
-                result = float.TryParse(text1, out myFloatStr);
+                float value;
                 // Same parsing rules as the height box.
-                if (result == true) data.DraftAngle = myFloatStr;
+                if (float.TryParse(textBoxAngle.Text, out value)) data.DraftAngle = value;
                 RadfUtilityCli.ProcessUpdate();
             }
         }

@@ -26,7 +26,7 @@ namespace Spatial.RADF.FeatureSketcher
         public override void CreateRibbonTab()
         {
             FeatureSketcherRibbon ribbonRenderer = new FeatureSketcherRibbon();
-            ((ItemsControl)this.ribbon).Items.Add(ribbonRenderer.TAB);
+            this.ribbon.Items.Add(ribbonRenderer.TAB);
         }
 
         /// <summary>

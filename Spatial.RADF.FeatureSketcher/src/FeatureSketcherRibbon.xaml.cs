@@ -35,8 +35,7 @@ namespace Spatial.RADF.FeatureSketcher
             // The DataContext goes on the tab itself rather than on this control. Once removed
             // from rbnSketcher, the tab no longer inherits the control's DataContext, so its
             // Command bindings resolve against this CommandImpl.
-            CommandImpl b = new CommandImpl();
-            this.tabSketcher.DataContext = b;
+            this.tabSketcher.DataContext = new CommandImpl();
         }
 
 

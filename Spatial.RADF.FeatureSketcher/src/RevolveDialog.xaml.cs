@@ -79,7 +79,7 @@ namespace Spatial.RADF.FeatureSketcher
                 // and 135 above its bottom. With the view at Left 0, Top 0, Right 1280, Bottom 800
                 // and the 260 x 220 size from the XAML, X = 1280 - 260 - 10 = 1010 and Y = 800 -
                 // 220 - 135 = 445.
-                double dCoordX = (stcMainWindow.Right - Width) + -10;
+                double dCoordX = (stcMainWindow.Right - Width) - 10;
                 double dCoordY = (stcMainWindow.Bottom - Height) - 135;
 
                 // If that point falls outside the view on an axis, the dialog's top-left corner
@@ -149,12 +149,11 @@ namespace Spatial.RADF.FeatureSketcher
 
         private void textBoxStartAngle_LostFocus(object sender, RoutedEventArgs e)
         {
-            String strResult = textBoxStartAngle.Text;
             float dValue = 0;
             // Text that does not parse, including empty text, leaves the stored angle unchanged
             // but still triggers an update. Parsing uses the current culture, and the float is
             // widened to double, so 0.1 is stored as about 0.100000001.
-            if (float.TryParse(strResult, out dValue))
+            if (float.TryParse(textBoxStartAngle.Text, out dValue))
             {
                 data.StartAngle = dValue;
             }
@@ -163,9 +162,8 @@ namespace Spatial.RADF.FeatureSketcher
 
         private void textBoxEndAngle_LostFocus(object sender, RoutedEventArgs e)
         {
-            String strResult = textBoxEndAngle.Text;
             float dValue = 0;
-            if (float.TryParse(strResult, out dValue))
+            if (float.TryParse(textBoxEndAngle.Text, out dValue))
             {
                 data.EndAngle = dValue;
             }

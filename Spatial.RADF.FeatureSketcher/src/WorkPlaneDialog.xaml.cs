@@ -118,8 +118,8 @@ namespace Spatial.RADF.FeatureSketcher
                 WinUserAPI.RECT rect = new WinUserAPI.RECT();
                 WinUserAPI.GetWindowRect(topHwnd, ref rect);
                 {
-                    double left = (double)rect.Right - Width - 10;
-                    double top = (double)rect.Bottom - Height - 135;
+                    double left = rect.Right - Width - 10;
+                    double top = rect.Bottom - Height - 135;
                     if (left <= rect.Left || left >= rect.Right)
                         left = (rect.Left + rect.Right)/2;
                     if (top <= rect.Top || top >= rect.Bottom)

@@ -275,7 +275,7 @@ namespace Spatial.RADF.WPF
 		{
 			get
 			{
-				return container as DocumentViewContainer;
+				return container;
 			}
 		}
 		public IView3DSetting View3DSetting

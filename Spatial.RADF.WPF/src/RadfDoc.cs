@@ -293,16 +293,6 @@ namespace Spatial.RADF.WPF
         /// </summary>
         private void ExecuteCreateProcess(string szExecuteFileName, string[] aszArrayArg, int iNumArg, ref long lProcessId)
         {
-            int iNum = 0;
-
-            iNum = szExecuteFileName.Length;
-            for (int i = 0; i < iNumArg; i++)
-            {
-                iNum++;
-                iNum += aszArrayArg[i].Length;
-            }
-            iNum++;
-
             string szCmdLine = "";
             for (int i = 0; i < iNumArg; i++)
             {
@@ -385,12 +375,8 @@ namespace Spatial.RADF.WPF
         /// </summary>
         private bool ExecutePostMessage(int iMessageID)
         {
-            bool bMode = false;
-
             IntPtr winHandle = new WindowInteropHelper(System.Windows.Application.Current.MainWindow).Handle;
-            bMode = PostMessage(winHandle, iMessageID, 0, 0);
-
-            return bMode;
+            return PostMessage(winHandle, iMessageID, 0, 0);
 
         }
 
@@ -733,7 +719,7 @@ namespace Spatial.RADF.WPF
         /// </summary>
         public Object Clone()
         {
-            return this.MemberwiseClone() as RadfDoc;
+            return this.MemberwiseClone();
         }
 
         static public string TypeName

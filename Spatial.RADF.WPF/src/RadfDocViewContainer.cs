@@ -199,7 +199,6 @@ namespace Spatial.RADF.WPF
             {
                 return;
             }
-            RadfTimerSpec spec = timerSpecList[index];
             timerSpecList[index] = null;
             timerSpecList.RemoveAt(index);
         }

@@ -46,7 +46,6 @@ namespace Spatial.RADF.WPF
                         // The default extension is taken from the first extension of the first
                         // group, for example "prt&asm|stp" gives "*.prt".
                         string[] _strFileExtension = _strFileExtensions[0].Split(new char[] { '&' });
-                        int _strFileExtensionLenLength = _strFileExtension.Length;
                         strDefExt += @"*." + _strFileExtension[0];
                     }
 
