@@ -153,25 +153,25 @@ namespace Spatial.RADF.Core
 			if (docVContainerList.Count == 0 || index < 0)
 				return;
 
-			DocumentViewContainer tempTabObj = docVContainerList[index];
+			DocumentViewContainer container = docVContainerList[index];
 			docVContainerList[index] = null;
 			docVContainerList.RemoveAt(index);
-			if (tempTabObj != null)
+			if (container != null)
 			{
-				tempTabObj.Dispose();
-				tempTabObj = null;
+				container.Dispose();
+				container = null;
 			}
 		}
 		#endregion
 
-		#region IEnumerable Memebers
+		#region IEnumerable Members
 		public IEnumerator<DocumentViewContainer> GetEnumerator()
 		{
 			return docVContainerList.GetEnumerator();
 		}
 		#endregion
 
-		#region  IEnumerable Memebers
+		#region  IEnumerable Members
 		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
 		{
 			return docVContainerList.GetEnumerator();
@@ -187,13 +187,13 @@ namespace Spatial.RADF.Core
 
 			return newDocContainer;
 		}
-		private int getDocumentViewContainerIndex(DocumentViewContainer activeTab)
+		private int getDocumentViewContainerIndex(DocumentViewContainer container)
 		{
-			if (docVContainerList.Count > 0 && activeTab != null)
+			if (docVContainerList.Count > 0 && container != null)
 			{
 				for (int i = 0; i < docVContainerList.Count; i++)
 				{
-					if (docVContainerList[i].DocumentViewContainerId == activeTab.DocumentViewContainerId)
+					if (docVContainerList[i].DocumentViewContainerId == container.DocumentViewContainerId)
 					{
 						return i;
 					}

@@ -173,13 +173,13 @@ namespace Spatial.RADF.Core
 
 			int count = facadeList.Count;
 			int previous = previousIndex;
-			IDocumentViewFacade tempTabObj = facadeList[index];
+			IDocumentViewFacade facade = facadeList[index];
 			facadeList[index] = null;
 			facadeList.RemoveAt(index);
-			if (tempTabObj != null)
+			if (facade != null)
 			{
-				tempTabObj.Dispose();
-				tempTabObj = null;
+				facade.Dispose();
+				facade = null;
 			}
 
 			if (count > 1)

@@ -30,10 +30,10 @@ namespace Spatial.RADF.Core
 		{
 			if (Directory.Exists(pluginDirectory))
 			{
-				string[] allUcFiles = Directory.GetFiles(pluginDirectory, "*." + fileExtension);
+				string[] allFiles = Directory.GetFiles(pluginDirectory, "*." + fileExtension);
 				StringComparer comparer = StringComparer.CurrentCultureIgnoreCase;
-				Array.Sort(allUcFiles, comparer);
-				foreach (string file in allUcFiles)
+				Array.Sort(allFiles, comparer);
+				foreach (string file in allFiles)
 				{
 					try
 					{

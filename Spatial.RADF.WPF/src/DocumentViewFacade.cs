@@ -356,18 +356,18 @@ namespace Spatial.RADF.WPF
 				WindowsFormsHost host = new WindowsFormsHost();
 				this.Content = host ;
 				host.Child = view as RadfView;
-				UId uid1 = view.ViewId;
+				UId viewId = view.ViewId;
 				viewContainer = DocumentViewContainerManager.Instance.GetDocumentViewContainer(DocumentViewContainerId);
 				if (viewContainer != null)
 				{
-					view = viewContainer.GetView(uid1);
+					view = viewContainer.GetView(viewId);
 				}
 				if (view == null)
 					throw new RadfException("Failed to create " + viewtype);
 
 				// Example: title "Part" with ids that print as 3 and 7 becomes "Part_3:7"; the
 				// suffix is appended again on every call.
-				Title = Title + "_" + uid.ToString() + ":" + uid1.ToString();
+				Title = Title + "_" + uid.ToString() + ":" + viewId.ToString();
 			}
 			// When the container lookup fails, view is still null here and radfView is cleared.
 			radfView = view as RadfView;

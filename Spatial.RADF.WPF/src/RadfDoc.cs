@@ -308,8 +308,8 @@ namespace Spatial.RADF.WPF
             System.Windows.Forms.MessageBox.Show("test");
             // The process id is passed back to the engine, which later uses it for the exit check
             // and for killing the process.
-            using (Process proc2 = System.Diagnostics.Process.Start(szExecuteFileName, szCmdLine))
-                lProcessId = proc2.Id;
+            using (Process process = System.Diagnostics.Process.Start(szExecuteFileName, szCmdLine))
+                lProcessId = process.Id;
         }
 
         /// <summary>

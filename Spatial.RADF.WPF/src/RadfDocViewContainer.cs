@@ -51,10 +51,10 @@ namespace Spatial.RADF.WPF
 
         private delegate void KillTimerCallback(IntPtr pBaseModel, int iID);
 
-        [DllImport("radf" + "2900" + ".dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall, EntryPoint = "Set_SetTimerTimerInterfaceCallback")]
+        [DllImport("radf2900.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall, EntryPoint = "Set_SetTimerTimerInterfaceCallback")]
         private static extern void Set_SetTimerTimerInterfaceCallback([In] SetTimerCallback callback);
 
-        [DllImport("radf" + "2900" + ".dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall, EntryPoint = "Set_KillTimerTimerInterfaceCallback")]
+        [DllImport("radf2900.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall, EntryPoint = "Set_KillTimerTimerInterfaceCallback")]
         private static extern void Set_KillTimerTimerInterfaceCallback([In] KillTimerCallback callback);
 
         private readonly List<RadfTimerSpec> timerSpecList;
@@ -177,11 +177,11 @@ namespace Spatial.RADF.WPF
             }
         }
 
-        public void Add(RadfTimerSpec timerpec)
+        public void Add(RadfTimerSpec timerSpec)
         {
-            if (timerpec != null)
+            if (timerSpec != null)
             {
-                timerSpecList.Add(timerpec);
+                timerSpecList.Add(timerSpec);
             }
         }
 
@@ -251,10 +251,10 @@ namespace Spatial.RADF.WPF
         private ContextMenuCallback contextMenuCallbackDelegate;
         private System.Windows.Forms.ContextMenu popmenu;
 
-        [DllImport("radf" + "2900" + ".dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
+        [DllImport("radf2900.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
         public static extern void SetExecutePopupMenuCallback([In] ContextMenuCallback callback);
 
-        [DllImport("radf" + "2900" + ".dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
+        [DllImport("radf2900.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
         private static extern void SetExitCommandCallback([In] ExitCommandCallback callback);
 
         /// <summary>
@@ -727,7 +727,7 @@ namespace Spatial.RADF.WPF
 
         public string GetTypeName()
         {
-            return "RadfView";
+            return viewTypeName;
         }
 
         public bool IsDisplayTree

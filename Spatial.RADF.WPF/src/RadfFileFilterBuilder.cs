@@ -57,23 +57,23 @@ namespace Spatial.RADF.WPF
                         string strLine = _strFileTypeNames[i];
                         strLine += " (";
                         string[] _strFileExtension = _strFileExtensions[i].Split(new char[] { '&' });
-                        int _strFileExtensionLenLength = _strFileExtension.Length;
-                        for (int j = 0; j < _strFileExtensionLenLength; j++)
+                        int iNumExtensions = _strFileExtension.Length;
+                        for (int j = 0; j < iNumExtensions; j++)
                         {
 
 
                             strLine += @"*." + _strFileExtension[j];
-                            if (j != _strFileExtensionLenLength - 1)
+                            if (j != iNumExtensions - 1)
                             {
                                 strLine += ", ";
                             }
                         }
                         strLine += ")|";
 
-                        for (int j = 0; j < _strFileExtensionLenLength; j++)
+                        for (int j = 0; j < iNumExtensions; j++)
                         {
                             strLine += @"*." + _strFileExtension[j];
-                            if (j != _strFileExtensionLenLength - 1)
+                            if (j != iNumExtensions - 1)
                             {
                                 strLine += ";";
                             }
