@@ -80,7 +80,7 @@ namespace Spatial.RADF.Example
             if (msg == RadfWindowsMessage.RADF_WM_OPEN_2D_DOCUMENT)
                 OpenDocument();
             else if (msg == RadfWindowsMessage.RADF_WM_EXIT_COMMAND)
-                Close();
+                RadfUtility.RadfUtilityExitCommand();
             return IntPtr.Zero;
         }
 

@@ -873,7 +873,7 @@ namespace Spatial.RADF.WPF
         public const int WM_APP = 0x8000;
         // Open 2D document input event
         public const int RADF_WM_OPEN_2D_DOCUMENT = 0x8001;
-        // Close application input event
+        // End active command input event
         public const int RADF_WM_EXIT_COMMAND = 0x8002;
     }
 }
